@@ -77,8 +77,8 @@ public class GameManager : MonoBehaviour
     private HandleTextFile textFileHandler = new HandleTextFile();
     private bool isEveryTeamPlaying = false;
     /// <summary>
-    /// In part 3 rounds where every team may answer, the team button sets this before the
-    /// number-of-words choice scores that team.
+    /// In part 3, the team that the number-of-words choice scores: the playing team after its own
+    /// correct answer, otherwise the team picked with a team button.
     /// </summary>
     private int indexTeamRightAnswer;
     private int themeNum;
@@ -474,6 +474,7 @@ public class GameManager : MonoBehaviour
         {
 			if (CurrentPart == 3)
 			{
+				indexTeamRightAnswer = currentPlayingTeam;
 				UIManager.Instance.DisplayNumberOfWords();
 			}
 			else
@@ -593,12 +594,7 @@ public class GameManager : MonoBehaviour
     {
         // Fewer words earn more points: one word gives 3, two give 2 and three give 1.
         int nb = 4 - nbWords;
-        // Outside every-team rounds the current team scores; otherwise the team chosen through
-        // SetTheWinningTeam scores.
-        if (!isEveryTeamPlaying)
-        {
-            indexTeamRightAnswer = currentPlayingTeam;
-        }
+        // The team set by OnCorrectAnswerClick or SetTheWinningTeam scores.
         teams[indexTeamRightAnswer].score += nb;
         UIManager.Instance.UpdateScores();
         NextTeam();
