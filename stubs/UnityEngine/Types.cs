@@ -139,25 +139,19 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A monitor; the player sets how many there are.
+    /// A monitor; the player sets how many there are. Nothing is drawn, so turning one on and
+    /// setting its resolution change nothing.
     /// </summary>
     public class Display
     {
         public static Display[] displays = { new Display() };
 
-        public bool active { get; private set; }
-        public int renderingWidth { get; private set; }
-        public int renderingHeight { get; private set; }
-
         public void Activate(int width, int height, int refreshRate)
         {
-            active = true;
         }
 
         public void SetRenderingResolution(int width, int height)
         {
-            renderingWidth = width;
-            renderingHeight = height;
         }
     }
 
