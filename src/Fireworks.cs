@@ -14,8 +14,8 @@ public class Fireworks : MonoBehaviour
 
     void Update()
     {
-        timer += Time.time;
-        // A burst starts only when the accumulated timer modulo delta rounds to zero and at most
+        timer += Time.deltaTime;
+        // A burst starts only when the elapsed time modulo delta rounds to zero and at most
         // one firework is active. GetComponentsInChildren counts this object too and skips
         // inactive children, so a count below 3 means one firework or none.
         if (Mathf.Round(timer % delta) == 0)

@@ -334,7 +334,7 @@ public class GameManager : MonoBehaviour
     /// <returns>All words in the theme</returns>
     public string[] ListWords(string category)
     {
-        for (int i = 0; i < nbThemesMax; i++)
+        for (int i = 0; i < wordsThemes.Count; i++)
         {
             if (wordsThemes[i].category == category)
             {

@@ -204,7 +204,7 @@ public class GameTests
         string words3 = Pick("Nb Of Words Panel", 3);
         string[] screens = Play(NewGame + RedAndBlue + OneRound + Next + SixThemes + "show\n" + Part + Draw + Pass + Correct + Pick("Other Teams Panel", 0) + Turn(1) + "show\n"
             + NextPart + "show\n" + Turn(0) + Turn(1) + NextPart + "show\n" + Turn(0) + words3 + Turn(1) + words3
-            + "wait 3\nshow\nclick UI/Score Panel/Next Button\n");
+            + "wait 0.5\nshow\nwait 0.9\nshow\nclick UI/Score Panel/Next Button\n");
         Assert.Contains("Toggle Group/0/Text: \"Actions\"\nUI/Theme Choice Panel/Toggle Group/0/Chosen", screens[0]);
         Assert.Contains("Toggle Group/1/Text: \"Animaux\"", screens[0]);
         Assert.Contains("UI/Score Panel/Next Button/Text: \"Manche 2\"", screens[1]);
@@ -217,7 +217,12 @@ public class GameTests
         Assert.Contains("UI/Score Panel/Final Text: \"Bravo à l'équipe Blue, vous remportez ce jeu !\"", screens[4]);
         Assert.Contains("UI/Score Panel/Next Button/Text: \"Quitter\"", screens[4]);
         Assert.Matches(@"UI/Score Panel/Fireworks/\d: image at \(-?\d+, -?\d+\), colour \(\d\.\d\d, \d\.\d\d, \d\.\d\d, 0\.40\)", screens[4]);
-        Assert.Equal("The game quit.\n", screens[5]);
+        // Bursts start only in the first half second of every two, so none starts between the two screens.
+        foreach (Match firework in Regex.Matches(screens[5], @"Fireworks/(\d): image at .*(colour .*)"))
+        {
+            Assert.Matches("Fireworks/" + firework.Groups[1].Value + ": image at .*" + Regex.Escape(firework.Groups[2].Value), screens[4]);
+        }
+        Assert.Equal("The game quit.\n", screens[6]);
     }
 
     [Fact]
