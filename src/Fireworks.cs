@@ -31,11 +31,10 @@ public class Fireworks : MonoBehaviour
         Transform firework = transform.GetChild(i);
         float timeSeconds = UnityEngine.Random.Range(0f, 2f);
         // Offsets from the screen centre are bounded by half the screen minus half the image. On a
-        // 1024-wide screen with a 200-wide image, height, which holds the horizontal offset, lies
-        // in -412..412.
-        float height = UnityEngine.Random.Range(-Screen.width * 0.5f + firework.GetComponent<RectTransform>().rect.width / 2, Screen.width * 0.5f - firework.GetComponent<RectTransform>().rect.width / 2);
-        float width = UnityEngine.Random.Range(-Screen.height * 0.5f + firework.GetComponent<RectTransform>().rect.height / 2, Screen.height * 0.5f - firework.GetComponent<RectTransform>().rect.height / 2);
-        firework.position = new Vector2(Screen.width * 0.5f + height, Screen.height * 0.5f + width);
+        // 1024-wide screen with a 200-wide image, offsetX lies in -412..412.
+        float offsetX = UnityEngine.Random.Range(-Screen.width * 0.5f + firework.GetComponent<RectTransform>().rect.width / 2, Screen.width * 0.5f - firework.GetComponent<RectTransform>().rect.width / 2);
+        float offsetY = UnityEngine.Random.Range(-Screen.height * 0.5f + firework.GetComponent<RectTransform>().rect.height / 2, Screen.height * 0.5f - firework.GetComponent<RectTransform>().rect.height / 2);
+        firework.position = new Vector2(Screen.width * 0.5f + offsetX, Screen.height * 0.5f + offsetY);
         firework.GetComponent<Image>().color = new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), 0.4f);
         firework.gameObject.SetActive(true);
 
