@@ -593,9 +593,9 @@ public class GameManager : MonoBehaviour
     public void OnNumberOfWordsButtonClick(int nbWords)
     {
         // Fewer words earn more points: one word gives 3, two give 2 and three give 1.
-        int nb = 4 - nbWords;
+        int points = 4 - nbWords;
         // The team set by OnCorrectAnswerClick or SetTheWinningTeam scores.
-        teams[indexTeamRightAnswer].score += nb;
+        teams[indexTeamRightAnswer].score += points;
         UIManager.Instance.UpdateScores();
         NextTeam();
     }
@@ -618,23 +618,23 @@ public class GameManager : MonoBehaviour
         // Highest score wins. On a tie, the team with more passes left takes over; when passes are
         // equal too, the earlier team stays. Scores 4, 6, 6 with passes 3, 1, 2 give index 2. The
         // result is used as an index, which works because ids equal indices.
-        int idHigherScore = teams[0].score;
+        int highestScore = teams[0].score;
         int idBestTeam = teams[0].id;
         for (int i = 0; i < nbOfTeams; i++)
         {
-            if (teams[i].score > idHigherScore)
+            if (teams[i].score > highestScore)
             {
                 idBestTeam = i;
-                idHigherScore = teams[i].score;
+                highestScore = teams[i].score;
             }
             else
             {
-                if (teams[i].score == idHigherScore)
+                if (teams[i].score == highestScore)
                 {
                     if (teams[i].passCountdown > teams[idBestTeam].passCountdown)
                     {
                         idBestTeam = i;
-                        idHigherScore = teams[i].score;
+                        highestScore = teams[i].score;
                     }
                 }
             }
