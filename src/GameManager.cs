@@ -234,7 +234,7 @@ public class GameManager : MonoBehaviour
             if (teamTransform.GetChild(1).Find("Text").GetComponent<Text>().text != string.Empty)
             {
                 TeamStats team = new TeamStats();
-                team.name = teamTransform.GetChild(1).Find("Text").GetComponent<Text>().text.ToString();
+                team.name = teamTransform.GetChild(1).Find("Text").GetComponent<Text>().text;
                 team.id = nb;
                 team.position = team.id + 1;
                 // The pass pool is five per part-1 round, so 5 rounds give 25 passes for the whole
@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour
     {
         // Each pass costs one from the current team's pool and draws a new word from the same
         // theme; the sound restarts from the start if it is still playing. Once the pool is zero
-        // the card is hidden and further clicks change nothing.
+        // the card is greyed out and further clicks change nothing.
         if (teams[currentPlayingTeam].passCountdown > 0)
         {
             teams[currentPlayingTeam].passCountdown--;
